@@ -85,14 +85,12 @@ namespace KGnCamarBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                object myobj = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return myobj == null ? System.DBNull.Value : myobj;
+                throw new COMException(ex.Message);
             }
             catch (TimeoutException ex)
             {
                 InicializaServer();
-                object myobj = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return myobj == null ? System.DBNull.Value : myobj;
+                throw new COMException(ex.GetType().FullName + Message);
             }
             catch (Exception ex)
             {
@@ -543,26 +541,12 @@ namespace KGnCamarBD
             catch (CommunicationException ex)
             {
                 InicializaServer();
-                object[] _pDataIN;
-                _pDataIN = (object[])pDataIN;
-
-                object[] _dataout;
-                int retVal = com.EjecutarSQL(_pDataIN, out _dataout, out pStError);
-                pDataOUT = _dataout;
-
-                return retVal;
+                throw new COMException(ex.Message);
             }
             catch (TimeoutException ex)
             {
                 InicializaServer();
-                object[] _pDataIN;
-                _pDataIN = (object[])pDataIN;
-
-                object[] _dataout;
-                int retVal = com.EjecutarSQL(_pDataIN, out _dataout, out pStError);
-                pDataOUT = _dataout;
-
-                return retVal;
+                throw new COMException(ex.GetType().FullName + "  " + Message);
             }
             catch (Exception ex)
             {

@@ -166,11 +166,18 @@ namespace KGnCamarBD.Tests
             DropConnection();
             Assert.Equal("Clientes SELECT {p1}", camar.AS_GetRecords("Clientes", -1, out recsOut, 0, "SELECT", ref param, ref ownerData));
 
+            // The writes reconnect and log in again but are not sent twice: the server may have run them.
             DropConnection();
             object dataOut;
             string error;
+            Assert.Throws<COMException>(() => camar.EjecutarSQL(new object[] { "DELETE" }, out dataOut, out error));
             Assert.Equal(0, camar.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
             Assert.Equal(new object[] { "SELECT 1" }, (object[])dataOut);
+
+            DropConnection();
+            int errorCount;
+            Assert.Throws<COMException>(() => camar.AS_ApplyUpdates("Clientes", new byte[] { 1, 2 }, 0, out errorCount, ref ownerData));
+            Assert.Equal(DBNull.Value, camar.AS_ApplyUpdates("Clientes", new byte[] { 1, 2 }, 0, out errorCount, ref ownerData));
 
             DropConnection();
             Assert.Contains(Inactivity, Assert.Throws<COMException>(() => camar.Generic(new object[] { "x" }, out dataOut)).Message);
