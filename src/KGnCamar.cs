@@ -1,6 +1,5 @@
 using System;
 using System.ServiceModel;
-using System.Net.Mime;
 using KactusDiscovery;
 using System.Runtime.InteropServices;
 
@@ -306,7 +305,7 @@ namespace KGnCamarBD
             {
                 //asigno los or para que no me muestre error en VB
                 p_data_out = 0;
-                p_txtError = ex.Message; ;
+                p_txtError = ex.Message;
 
                 return 0;
             }
@@ -314,7 +313,7 @@ namespace KGnCamarBD
             {
                 //asigno los or para que no me muestre error en VB
                 p_data_out = 0;
-                p_txtError = ex.Message; ;
+                p_txtError = ex.Message;
 
                 return 0;
             }
