@@ -59,8 +59,7 @@ namespace KGnCamarBD
             g_valueA = valueA;
             g_valueB = valueB;
 
-            ServiceWrapper<KGnCamarBD.ServiceReference.IKGnCamarWCF> fenix = new ServiceWrapper<KGnCamarBD.ServiceReference.IKGnCamarWCF>(valueA, valueB);
-            com = fenix.Channel;
+            com = new ServiceWrapper<KGnCamarBD.ServiceReference.IKGnCamarWCF>(valueA, valueB).Channel;
         }
 
         #region OnChannelFaulted(object sender, EventArgs e)
@@ -370,8 +369,7 @@ namespace KGnCamarBD
         {
             try
             {
-                System.DateTime _datetime = com.BuscarFechaServidor();
-                return _datetime;
+                return com.BuscarFechaServidor();
             }
 
             #region Catch's
@@ -427,10 +425,9 @@ namespace KGnCamarBD
         {
             try
             {
-                object[] _pArrPrograma = (object[])pArrPrograma; 
                 object[] _dataout;
 
-                com.BuscarPathProgramaArreglo(_pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out _dataout);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out _dataout);
 
                 //Return object[]
                 pDataOUT = _dataout;
@@ -461,10 +458,7 @@ namespace KGnCamarBD
         {
             try
             {
-                object[] _pDataIN;
-                _pDataIN = (object[])pDataIN;
-                int retVal = com.GenerarRMT(_pDataIN);
-                return retVal;
+                return com.GenerarRMT((object[])pDataIN);
             }
 
             #region Catch's
@@ -492,9 +486,7 @@ namespace KGnCamarBD
         {
             try
             {
-                object[] _pDataIN;
-                _pDataIN = (object[])pDataIN;
-                com.AsignaEmpresa(_pDataIN);
+                com.AsignaEmpresa((object[])pDataIN);
             }
 
             #region Catch's
@@ -522,11 +514,8 @@ namespace KGnCamarBD
         {
             try
             {
-                object[] _pDataIN;
-                _pDataIN = (object[])pDataIN;
-
                 object[] _dataout;
-                int retVal = com.EjecutarSQL(_pDataIN, out _dataout, out pStError);
+                int retVal = com.EjecutarSQL((object[])pDataIN, out _dataout, out pStError);
                 pDataOUT = _dataout;
 
                 return retVal;
@@ -560,11 +549,8 @@ namespace KGnCamarBD
         {
             try
             {
-                object[] _pDataIN;
-                _pDataIN = (object[])pDataIn;
-
                 object[] _dataout;
-                int retVal = com.GenericMethod(_pDataIN, out _dataout, out pStError);
+                int retVal = com.GenericMethod((object[])pDataIn, out _dataout, out pStError);
                 pDataOut = _dataout;
 
                 return retVal;
