@@ -23,8 +23,8 @@ namespace KGnCamarBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_direccionServicio;
+        private string g_nombreEndpoint;
 
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace KGnCamarBD
             //para evitar quedarse estratado con el servidor
             //al volver a conectar este metodo asume ya que el servidor estubo caido se debe reconectar y volber a abrir la session de fenix
             //por eso llama a estos metodos
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_direccionServicio, g_nombreEndpoint);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
@@ -56,8 +56,8 @@ namespace KGnCamarBD
             //valueB = Nemonico del Webconfig que contiene los datos de tiempo de respuesta,cantidad de intentos etc.
 
             //Esto es por si se llega a caer el servidor al ejecutar un comando
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_direccionServicio = valueA;
+            g_nombreEndpoint = valueB;
 
             com = new ServiceWrapper<KGnCamarBD.ServiceReference.IKGnCamarWCF>(valueA, valueB).Channel;
         }

@@ -4,15 +4,14 @@ namespace KactusDiscovery
 {
     /// <summary>
     /// Crea el canal WCF hacia el servicio.
-    /// valueA = direccion del servicio wcf
-    /// valueB = nombre del endpoint cliente en la configuracion del programa (tiempos de respuesta, etc.)
+    /// direccionServicio = direccion del servicio wcf
+    /// nombreEndpoint = nombre del endpoint cliente en la configuracion del programa (tiempos de respuesta, etc.)
     /// </summary>
     public class ServiceWrapper<T>
     {
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string direccionServicio, string nombreEndpoint)
         {
-            ChannelFactory<T> factory = new ChannelFactory<T>(valueB, new EndpointAddress(valueA));
-            Channel = factory.CreateChannel();
+            Channel = new ChannelFactory<T>(nombreEndpoint, new EndpointAddress(direccionServicio)).CreateChannel();
         }
 
         public T Channel { get; private set; }
